@@ -1,0 +1,13 @@
+using UnityEngine;
+
+[System.Serializable]
+public class AudioPlay : MonoBehaviour
+{
+    public AudioClip Sound;
+
+    public new virtual void Start()
+    {
+        // GetComponent returns null when this object has no AudioSource.
+        AudioSource audio = GetComponent<AudioSource>();
+    }
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+[System.Serializable]
+[UnityEngine.AddComponentMenuAttribute("ControlFreak-Demos-JS/BulletJS")]
+public class BulletJS : MonoBehaviour
+{
+    public BulletJS() 
+    {
+        maxLifetime = 5.0f;
+    }
+
+    private GunJS gun;
+
+    public new virtual void Init( GunJS gun)
+    {
+        this.gun = gun;
+        // Restarts the countdown on each Init.
+        lifetime = 0;
+    }
+
+    public float maxLifetime;
+    private float lifetime;
+
+    public new virtual void FixedUpdate()
+    {
+        // Inside FixedUpdate deltaTime is the fixed step, so at 0.02 s steps the 5 s default lasts
+        // 250 steps.
+        lifetime += UnityEngine.Time.deltaTime;
+        if (lifetime > maxLifetime)
+            UnityEngine.Object.Destroy(gameObject);
+    }
+
+    public new virtual void OnTriggerEnter(UnityEngine.Collider objectHit)
+    {
+        if (gun != null)
+        {
+        }
+        UnityEngine.Object.Destroy(gameObject);
+    }
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class Chest : MonoBehaviour
+{
+
+    private PlayerStats playerstats;
+
+    public string ChestName;
+    public int Amount;
+
+    private bool showGUI;
+
+    public AudioClip coinSound;
+
+    public new virtual void Start()
+    {
+        // An object named Health carrying PlayerStats must exist at Start, or this throws.
+        playerstats = (PlayerStats)UnityEngine.GameObject.Find("Health").GetComponent(typeof(PlayerStats));
+    }
+
+    public virtual IEnumerator OnTriggerEnter( Collider hit)
+    {
+        if (hit.CompareTag("Player"))
+        {
+            GetComponent<AudioSource>().PlayOneShot(coinSound);
+            showGUI = true;
+            // Waiting 0.3 s lets the coin sound start before its AudioSource is destroyed.
+            yield return new WaitForSeconds(0.3f);
+            Destroy(gameObject);
+        }
+    }
+
+    public new virtual void OnTriggerExit( Collider hit)
+    {
+        if (hit.gameObject.tag == "Player")
+        {
+                   showGUI=false;
+					 Debug.Log("+100 money added");            
+					 Debug.Log("Chest open");	
+        	 // Money is credited on exit, adding 5 each time.
+        	 playerstats.money = playerstats.money + 5;
+
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class Chest_kora : MonoBehaviour
+{
+
+    private PlayerStats playerstats;
+
+    public string ChestName;
+    public int Amount;
+
+    private bool showGUI;
+
+    public AudioClip coinSound;
+
+    public new virtual void Start()
+    {
+        // Needs an object named Health with PlayerStats in the scene at Start.
+        playerstats = (PlayerStats)UnityEngine.GameObject.Find("Health").GetComponent(typeof(PlayerStats));
+    }
+
+    public virtual IEnumerator OnTriggerEnter( Collider hit)
+    {
+        if (hit.CompareTag("Player"))
+        {
+            GetComponent<AudioSource>().PlayOneShot(coinSound);
+            showGUI = true;
+            yield return new WaitForSeconds(0.3f);
+            Destroy(gameObject);
+        }
+    }
+
+    public new virtual void OnTriggerExit( Collider hit)
+    {
+        if (hit.gameObject.tag == "Player")
+        {
+					 showGUI=false;
+					 Debug.Log("+100 money added");            
+					 Debug.Log("Chest open");	
+        	 // Credits 10 money every time the player leaves the trigger.
+        	 playerstats.money = playerstats.money + 10;
+        	 ((Chest)GameObject.Find("ChestName").GetComponent(typeof(Chest))).enabled = false;
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class Chest_vie : MonoBehaviour
+{
+
+    private PlayerStats playerstats;
+
+    public string ChestName;
+    public int Amount;
+
+    private bool showGUI;
+
+    public AudioClip coinSound;
+
+    public new virtual void Start()
+    {
+        playerstats = (PlayerStats)UnityEngine.GameObject.Find("Health").GetComponent(typeof(PlayerStats));
+    }
+
+    public virtual IEnumerator OnTriggerEnter( Collider hit)
+    {
+        if (hit.gameObject.tag == "Player")
+        {
+            // Plays no sound; the 0.4 s wait only delays removal.
+            showGUI = true;
+            yield return new WaitForSeconds(0.4f);
+            Destroy(gameObject);
+        }
+    }
+
+    public new virtual void OnTriggerExit( Collider hit)
+    {
+        if (hit.gameObject.tag == "Player")
+        {
+					 showGUI=false;
+					 Debug.Log("+100 money added");            
+					 Debug.Log("Chest open");	
+        	 // Adds 10 to healthbase on every exit.
+        	 playerstats.healthbase = playerstats.healthbase + 10;
+        	 ((Chest)GameObject.Find("Potion").GetComponent(typeof(Chest))).enabled = false;
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Death : MonoBehaviour
+{
+
+    private PlayerStats playerstats;
+
+    public string ChestName;
+    public int Amount;
+
+    private bool showGUI;
+
+    public AudioClip coinSound;
+
+    public new virtual void Start()
+    {
+        playerstats = (PlayerStats)UnityEngine.GameObject.Find("Health").GetComponent(typeof(PlayerStats));
+    }
+
+    /// <summary>
+    /// This object is never destroyed, so the player can trigger it repeatedly.
+    /// </summary>
+    public new virtual void OnTriggerEnter( Collider hit)
+    {
+        if (hit.CompareTag("Player"))
+        {
+            GetComponent<AudioSource>().PlayOneShot(coinSound);
+            showGUI = true;
+        }
+    }
+
+    public new virtual void OnTriggerExit( Collider hit)
+    {
+        if (hit.gameObject.tag == "Player")
+        {
+					 showGUI=false;
+					 Debug.Log("+100 money added");            
+					 Debug.Log("Chest open");	
+        	 // Each exit removes 5 from healthbase: three passes cost 15.
+        	 playerstats.healthbase = playerstats.healthbase - 5;
+        	 ((Chest)GameObject.Find("Potion").GetComponent(typeof(Chest))).enabled = false;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PlayerStatsC2 : MonoBehaviour {
+
+public void CheckXP(){
+      
+}
+
+public void OnGUI() {
+	GUI.backgroundColor = Color.red;
+	GUI.color = Color.yellow;
+	// Fixed duel label drawn every GUI pass at the same spot the level box uses in PlayerStats.
+	GUI.Box(new Rect(20, 115, 200, 25), "Combat: Soundiata / Fakoly");
+}
+
+public void ApplyDammage(int TheDammage)
+{
+
+}
+public void Dead()
+{
+
+}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+[System.Serializable]
+public class SaveLevel11 : MonoBehaviour {
+
+public void Start () {
+			// Writes the progress flag each time the scene starts; PlayerPrefs persists it between
+			// sessions.
+			PlayerPrefs.SetInt("NewLevel11Save", 1);
+
+	}
+	public void Update () {		
+
+	
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+[System.Serializable]
+public class loaderlevel7 : MonoBehaviour {
+
+/// <summary>
+/// Only an object tagged "Player" triggers the load; anything else entering the trigger is ignored.
+/// </summary>
+public void OnTriggerEnter (Collider hit) {
+		if (hit.gameObject.tag == "Player")
+			Application.LoadLevel("SceneCombat1");
+	}
+	}
