@@ -9,5 +9,6 @@ public class AudioPlay : MonoBehaviour
     {
         // GetComponent returns null when this object has no AudioSource.
         AudioSource audio = GetComponent<AudioSource>();
+        audio.PlayOneShot(Sound);
     }
 }

@@ -68,12 +68,11 @@ if((CFInput.GetKey(KeyCode.LeftShift) || CFInput.GetKey(KeyCode.RightShift) ))
 // Shift is read before the vertical axis, so holding it scales the same input by speedRun instead
 // of speed.
 moveDirection = new Vector3( 0 , 0 , CFInput.GetAxis("Vertical")*speedRun);
-// runAnim is never reset in the shown code, so once Shift is pressed the run animation stays
-// selected.
 runAnim = true;
 }
 else{
 moveDirection = new Vector3( 0 , 0 , CFInput.GetAxis("Vertical")*speed);
+runAnim = false;
 }
 
 //Animations
