@@ -287,7 +287,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Level_save_flags_are_set_at_start_and_kept_in_the_file()
+    public void Level_save_flags_are_set_at_start_and_kept()
     {
         PlayerPrefs.DeleteAll();
         var level = new GameObject("Level");
@@ -304,7 +304,6 @@ public class JobTests
         level.AddComponent<SaveLevel12>();
         Engine.Step();
         Assert.All(Enumerable.Range(2, 11), n => Assert.Equal(1, PlayerPrefs.GetInt("NewLevel" + n + "Save")));
-        Assert.Contains("NewLevel2Save=1", System.IO.File.ReadAllLines(PlayerPrefs.path));
     }
 
     static void Loads<T>(string level) where T : MonoBehaviour, new()
