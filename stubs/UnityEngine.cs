@@ -29,6 +29,7 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public float this[int index] => index == 0 ? x : index == 1 ? y : z;
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
@@ -241,9 +242,7 @@ namespace UnityEngine
             hitInfo = default;
             foreach (var collider in Engine.objects.SelectMany(g => g.components.OfType<Collider>()))
             {
-                float[] origin = { ray.origin.x, ray.origin.y, ray.origin.z }, direction = { ray.direction.x, ray.direction.y, ray.direction.z };
-                float[] centre = { collider.transform.position.x, collider.transform.position.y, collider.transform.position.z };
-                float[] size = { collider.size.x, collider.size.y, collider.size.z };
+                Vector3 origin = ray.origin, direction = ray.direction, centre = collider.transform.position, size = collider.size;
                 float near = 0, far = float.PositiveInfinity;
                 bool inside = true;
                 for (int i = 0; i < 3; i++)
