@@ -50,11 +50,7 @@ XPmax = 100;
 controller = GetComponent<CharacterController>();
 characterContent = transform.Find("Player");
 }
-/// <summary>
-/// Update returns IEnumerator, so Unity runs it as a coroutine each frame and the death wait never
-/// blocks movement.
-/// </summary>
-public IEnumerator Update () {
+public void Update () {
 deltaTime = Time.deltaTime;
 
 //Jump !
@@ -120,9 +116,6 @@ if (healthbase == 0)
 {
     GetComponent<Animation>().Play("P1Die");
 	GetComponent<Animation>()["P1Die"].speed = 1;
-
-	//Wait until the animation is over
-	yield return new WaitForSeconds(3);
 
 }
 

@@ -166,10 +166,16 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine) => Engine.Resume(new Engine.Routine { owner = this, body = routine });
 
-        // Message methods are found by name, public or not; one that returns IEnumerator runs as a coroutine.
-        internal void Call(string methodName, object value = null)
+        // Message methods are found by name, public or not; one that returns IEnumerator runs as a coroutine,
+        // save the per-frame ones, which the engine refuses as coroutines and never calls.
+        internal void Call(string methodName, object value = null, bool perFrame = false)
         {
             var method = GetType().GetMethod(methodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+            if (perFrame && method?.ReturnType == typeof(IEnumerator))
+            {
+                Debug.Log($"Script error ({GetType().Name}): {methodName}() can not be a coroutine.");
+                return;
+            }
             if (method?.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value }) is IEnumerator routine)
                 StartCoroutine(routine);
         }
@@ -427,7 +433,7 @@ namespace UnityEngine
 
         static void Send(string message)
         {
-            foreach (var behaviour in Behaviours().Where(b => b.started)) behaviour.Call(message);
+            foreach (var behaviour in Behaviours().Where(b => b.started)) behaviour.Call(message, perFrame: true);
         }
     }
 }
