@@ -40,7 +40,7 @@ public class Chest_kora : MonoBehaviour
 					 Debug.Log("Chest open");	
         	 // Credits 10 money every time the player leaves the trigger.
         	 playerstats.money = playerstats.money + 10;
-        	 ((Chest)GameObject.Find("ChestName").GetComponent(typeof(Chest))).enabled = false;
+        	 ((Chest)GameObject.Find(ChestName).GetComponent(typeof(Chest))).enabled = false;
         }
     }
 }

@@ -153,12 +153,13 @@ public class JobTests
     }
 
     [Fact]
-    public void Kora_chest_gives_10_money_and_disables_the_Chest_named_ChestName()
+    public void Kora_chest_gives_10_money_and_disables_the_Chest_on_the_object_named_by_ChestName()
     {
         var player = Player();
         var kora = Add<Chest_kora>("Kora");
         kora.coinSound = coin;
-        var named = Add<Chest>("ChestName");
+        kora.ChestName = "Chest1";
+        var named = Add<Chest>("Chest1");
         Engine.Step();
         Trigger(kora, player);
         Assert.Same(coin, Assert.Single(kora.GetComponent<AudioSource>().played));
