@@ -28,6 +28,8 @@ public class Chest : MonoBehaviour
             showGUI = true;
             // Waiting 0.3 s lets the coin sound start before its AudioSource is destroyed.
             yield return new WaitForSeconds(0.3f);
+            // No exit comes from a destroyed trigger, so a player still inside gets it here.
+            if (showGUI) OnTriggerExit(hit);
             Destroy(gameObject);
         }
     }

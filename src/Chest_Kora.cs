@@ -27,6 +27,8 @@ public class Chest_kora : MonoBehaviour
             GetComponent<AudioSource>().PlayOneShot(coinSound);
             showGUI = true;
             yield return new WaitForSeconds(0.3f);
+            // No exit comes from a destroyed trigger, so a player still inside gets it here.
+            if (showGUI) OnTriggerExit(hit);
             Destroy(gameObject);
         }
     }

@@ -23,9 +23,11 @@ public class Chest_vie : MonoBehaviour
     {
         if (hit.gameObject.tag == "Player")
         {
-            // Plays no sound; the 0.4 s wait only delays removal.
+            // Plays no sound; the 0.4 s wait delays removal.
             showGUI = true;
             yield return new WaitForSeconds(0.4f);
+            // No exit comes from a destroyed trigger, so a player still inside gets it here.
+            if (showGUI) OnTriggerExit(hit);
             Destroy(gameObject);
         }
     }

@@ -150,10 +150,16 @@ public class JobTests
         Assert.NotNull(GameObject.Find("Chest"));
         Run(0.06f);
         Assert.Null(GameObject.Find("Chest"));
+        Assert.Equal(5, player.money);
+
+        // A player who stays inside gets no exit from the removed chest, and is credited at removal.
+        Add<Chest>("Chest").SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+        Run(0.32f);
+        Assert.Equal(10, player.money);
     }
 
     [Fact]
-    public void Kora_chest_gives_10_money_and_disables_the_Chest_on_the_object_named_by_ChestName()
+    public void Kora_chest_gives_10_money_at_removal_and_disables_the_Chest_on_the_object_named_by_ChestName()
     {
         var player = Player();
         var kora = Add<Chest_kora>("Kora");
@@ -161,30 +167,30 @@ public class JobTests
         kora.ChestName = "Chest1";
         var named = Add<Chest>("Chest1");
         Engine.Step();
-        Trigger(kora, player);
+        kora.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
         Assert.Same(coin, Assert.Single(kora.GetComponent<AudioSource>().played));
-        Assert.Equal(10, player.money);
-        Assert.False(named.enabled);
         Run(0.32f);
         Assert.Null(GameObject.Find("Kora"));
+        Assert.Equal(10, player.money);
+        Assert.False(named.enabled);
     }
 
     [Fact]
-    public void Potion_adds_10_health_silently_and_goes_after_0_4_s()
+    public void Potion_goes_after_0_4_s_and_adds_10_health_silently()
     {
         var player = Player();
         var flask = Add<Chest_vie>("Flask");
         flask.coinSound = coin;
         var potion = Add<Chest>("Potion");
         Engine.Step();
-        Trigger(flask, player);
-        Assert.Empty(flask.GetComponent<AudioSource>().played);
-        Assert.Equal(25, player.healthbase);
-        Assert.False(potion.enabled);
+        flask.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
         Run(0.36f);
         Assert.NotNull(GameObject.Find("Flask"));
         Run(0.06f);
         Assert.Null(GameObject.Find("Flask"));
+        Assert.Empty(flask.GetComponent<AudioSource>().played);
+        Assert.Equal(25, player.healthbase);
+        Assert.False(potion.enabled);
     }
 
     [Fact]
