@@ -24,7 +24,7 @@ public class EnemyHealth : MonoBehaviour
 
     public new virtual void Dead()
     {
-        Destroy(gameObject);
+        Destroy(gameObject, GetComponent<Animation>()["die"].length);
     }
 
     public int Health;

@@ -70,10 +70,10 @@ namespace UnityEngine
     {
         public string name;
 
-        // The object leaves the scene at the end of the frame.
-        public static void Destroy(Object obj)
+        // The object leaves the scene at the end of the frame, or of the first frame t seconds on.
+        public static void Destroy(Object obj, float t = 0)
         {
-            if (obj is GameObject gameObject) Engine.doomed.Add(gameObject);
+            if (obj is GameObject gameObject) Engine.later.Add((gameObject, Time.time + t));
         }
     }
 
@@ -204,6 +204,8 @@ namespace UnityEngine
     public class AnimationState
     {
         public float speed = 1;
+        // The clip's length in seconds; no clips are loaded, so it is 0 unless the engine's side sets it.
+        public float length;
     }
 
     public class Animation : Behaviour
@@ -375,6 +377,7 @@ namespace UnityEngine
         public const float fixedDeltaTime = 0.02f;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly HashSet<GameObject> doomed = new HashSet<GameObject>();
+        internal static readonly List<(GameObject gameObject, float at)> later = new List<(GameObject, float)>();
         static readonly List<Routine> routines = new List<Routine>();
         static float fixedTimeDue;
 
@@ -409,6 +412,8 @@ namespace UnityEngine
                 Resume(routine);
             GUI.boxes.Clear();
             Send("OnGUI");
+            doomed.UnionWith(later.Where(l => l.at < Time.time + 1e-4f).Select(l => l.gameObject));
+            later.RemoveAll(l => doomed.Contains(l.gameObject));
             objects.RemoveAll(doomed.Contains);
             routines.RemoveAll(r => doomed.Contains(r.owner.gameObject));
             doomed.Clear();
@@ -420,6 +425,7 @@ namespace UnityEngine
         {
             objects.Clear();
             doomed.Clear();
+            later.Clear();
             routines.Clear();
             fixedTimeDue = 0;
             Input.Clear(true);
