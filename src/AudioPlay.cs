@@ -5,7 +5,7 @@ public class AudioPlay : MonoBehaviour
 {
     public AudioClip Sound;
 
-    public new virtual void Start()
+    public virtual void Start()
     {
         // GetComponent returns null when this object has no AudioSource.
         AudioSource audio = GetComponent<AudioSource>();

@@ -11,7 +11,7 @@ public class BulletJS : MonoBehaviour
 
     private GunJS gun;
 
-    public new virtual void Init( GunJS gun)
+    public virtual void Init( GunJS gun)
     {
         this.gun = gun;
         // Restarts the countdown on each Init.
@@ -21,7 +21,7 @@ public class BulletJS : MonoBehaviour
     public float maxLifetime;
     private float lifetime;
 
-    public new virtual void FixedUpdate()
+    public virtual void FixedUpdate()
     {
         // Inside FixedUpdate deltaTime is the fixed step, so at 0.02 s steps the 5 s default lasts
         // 250 steps.
@@ -30,7 +30,7 @@ public class BulletJS : MonoBehaviour
             UnityEngine.Object.Destroy(gameObject);
     }
 
-    public new virtual void OnTriggerEnter(UnityEngine.Collider objectHit)
+    public virtual void OnTriggerEnter(UnityEngine.Collider objectHit)
     {
         if (gun != null)
         {

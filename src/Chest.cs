@@ -14,7 +14,7 @@ public class Chest : MonoBehaviour
 
     public AudioClip coinSound;
 
-    public new virtual void Start()
+    public virtual void Start()
     {
         // An object named Health carrying PlayerStats must exist at Start, or this throws.
         playerstats = (PlayerStats)UnityEngine.GameObject.Find("Health").GetComponent(typeof(PlayerStats));
@@ -34,7 +34,7 @@ public class Chest : MonoBehaviour
         }
     }
 
-    public new virtual void OnTriggerExit( Collider hit)
+    public virtual void OnTriggerExit( Collider hit)
     {
         if (hit.gameObject.tag == "Player")
         {

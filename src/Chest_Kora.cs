@@ -14,7 +14,7 @@ public class Chest_kora : MonoBehaviour
 
     public AudioClip coinSound;
 
-    public new virtual void Start()
+    public virtual void Start()
     {
         // Needs an object named Health with PlayerStats in the scene at Start.
         playerstats = (PlayerStats)UnityEngine.GameObject.Find("Health").GetComponent(typeof(PlayerStats));
@@ -33,7 +33,7 @@ public class Chest_kora : MonoBehaviour
         }
     }
 
-    public new virtual void OnTriggerExit( Collider hit)
+    public virtual void OnTriggerExit( Collider hit)
     {
         if (hit.gameObject.tag == "Player")
         {

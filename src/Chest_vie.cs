@@ -14,7 +14,7 @@ public class Chest_vie : MonoBehaviour
 
     public AudioClip coinSound;
 
-    public new virtual void Start()
+    public virtual void Start()
     {
         playerstats = (PlayerStats)UnityEngine.GameObject.Find("Health").GetComponent(typeof(PlayerStats));
     }
@@ -32,7 +32,7 @@ public class Chest_vie : MonoBehaviour
         }
     }
 
-    public new virtual void OnTriggerExit( Collider hit)
+    public virtual void OnTriggerExit( Collider hit)
     {
         if (hit.gameObject.tag == "Player")
         {

@@ -13,7 +13,7 @@ public class Death : MonoBehaviour
 
     public AudioClip coinSound;
 
-    public new virtual void Start()
+    public virtual void Start()
     {
         playerstats = (PlayerStats)UnityEngine.GameObject.Find("Health").GetComponent(typeof(PlayerStats));
     }
@@ -21,7 +21,7 @@ public class Death : MonoBehaviour
     /// <summary>
     /// This object is never destroyed, so the player can trigger it repeatedly.
     /// </summary>
-    public new virtual void OnTriggerEnter( Collider hit)
+    public virtual void OnTriggerEnter( Collider hit)
     {
         if (hit.CompareTag("Player"))
         {
@@ -30,7 +30,7 @@ public class Death : MonoBehaviour
         }
     }
 
-    public new virtual void OnTriggerExit( Collider hit)
+    public virtual void OnTriggerExit( Collider hit)
     {
         if (hit.gameObject.tag == "Player")
         {

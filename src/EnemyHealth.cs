@@ -8,7 +8,7 @@ public class EnemyHealth : MonoBehaviour
         Health = 20;
     }
 
-    public new virtual void ApplyDammage( int TheDammage)
+    public virtual void ApplyDammage( int TheDammage)
     {
         Health -= TheDammage;
 			
@@ -22,7 +22,7 @@ public class EnemyHealth : MonoBehaviour
 
     }
 
-    public new virtual void Dead()
+    public virtual void Dead()
     {
         Destroy(gameObject, GetComponent<Animation>()["die"].length);
     }
