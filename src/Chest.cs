@@ -17,7 +17,7 @@ public class Chest : MonoBehaviour
     public virtual void Start()
     {
         // An object named Health carrying PlayerStats must exist at Start, or this throws.
-        playerstats = (PlayerStats)UnityEngine.GameObject.Find("Health").GetComponent(typeof(PlayerStats));
+        playerstats = GameObject.Find("Health").GetComponent<PlayerStats>();
     }
 
     public virtual IEnumerator OnTriggerEnter( Collider hit)

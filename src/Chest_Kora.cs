@@ -17,7 +17,7 @@ public class Chest_kora : MonoBehaviour
     public virtual void Start()
     {
         // Needs an object named Health with PlayerStats in the scene at Start.
-        playerstats = (PlayerStats)UnityEngine.GameObject.Find("Health").GetComponent(typeof(PlayerStats));
+        playerstats = GameObject.Find("Health").GetComponent<PlayerStats>();
     }
 
     public virtual IEnumerator OnTriggerEnter( Collider hit)
@@ -42,7 +42,7 @@ public class Chest_kora : MonoBehaviour
 					 Debug.Log("Chest open");	
         	 // Credits 10 money every time the player leaves the trigger.
         	 playerstats.money = playerstats.money + 10;
-        	 ((Chest)GameObject.Find(ChestName).GetComponent(typeof(Chest))).enabled = false;
+        	 GameObject.Find(ChestName).GetComponent<Chest>().enabled = false;
         }
     }
 }

@@ -16,7 +16,7 @@ public class Chest_vie : MonoBehaviour
 
     public virtual void Start()
     {
-        playerstats = (PlayerStats)UnityEngine.GameObject.Find("Health").GetComponent(typeof(PlayerStats));
+        playerstats = GameObject.Find("Health").GetComponent<PlayerStats>();
     }
 
     public virtual IEnumerator OnTriggerEnter( Collider hit)
@@ -41,7 +41,7 @@ public class Chest_vie : MonoBehaviour
 					 Debug.Log("Chest open");	
         	 // Adds 10 to healthbase on every exit.
         	 playerstats.healthbase = playerstats.healthbase + 10;
-        	 ((Chest)GameObject.Find("Potion").GetComponent(typeof(Chest))).enabled = false;
+        	 GameObject.Find("Potion").GetComponent<Chest>().enabled = false;
         }
     }
 }

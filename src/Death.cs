@@ -15,7 +15,7 @@ public class Death : MonoBehaviour
 
     public virtual void Start()
     {
-        playerstats = (PlayerStats)UnityEngine.GameObject.Find("Health").GetComponent(typeof(PlayerStats));
+        playerstats = GameObject.Find("Health").GetComponent<PlayerStats>();
     }
 
     /// <summary>
@@ -39,7 +39,7 @@ public class Death : MonoBehaviour
 					 Debug.Log("Chest open");	
         	 // Each exit removes 5 from healthbase: three passes cost 15.
         	 playerstats.healthbase = playerstats.healthbase - 5;
-        	 ((Chest)GameObject.Find("Potion").GetComponent(typeof(Chest))).enabled = false;
+        	 GameObject.Find("Potion").GetComponent<Chest>().enabled = false;
         }
     }
 }

@@ -14,7 +14,7 @@ public class EnemyHealth : MonoBehaviour
 			
         // From 20, hits of 7 leave 13, then 6, then -1 and kill.
         if (Health <= 0) {
-            ((AdvancedAI)GameObject.Find(EnemyName).GetComponent(typeof(AdvancedAI))).enabled = false;
+            GameObject.Find(EnemyName).GetComponent<AdvancedAI>().enabled = false;
             GetComponent<Animation>().Play("die");
             GetComponent<Animation>()["die"].speed = 1;
             Dead();	
