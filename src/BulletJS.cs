@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-[UnityEngine.AddComponentMenuAttribute("ControlFreak-Demos-JS/BulletJS")]
+[AddComponentMenu("ControlFreak-Demos-JS/BulletJS")]
 public class BulletJS : MonoBehaviour
 {
     public BulletJS() 
@@ -25,16 +25,16 @@ public class BulletJS : MonoBehaviour
     {
         // Inside FixedUpdate deltaTime is the fixed step, so at 0.02 s steps the 5 s default lasts
         // 250 steps.
-        lifetime += UnityEngine.Time.deltaTime;
+        lifetime += Time.deltaTime;
         if (lifetime > maxLifetime)
-            UnityEngine.Object.Destroy(gameObject);
+            Destroy(gameObject);
     }
 
-    public virtual void OnTriggerEnter(UnityEngine.Collider objectHit)
+    public virtual void OnTriggerEnter(Collider objectHit)
     {
         if (gun != null)
         {
         }
-        UnityEngine.Object.Destroy(gameObject);
+        Destroy(gameObject);
     }
 }
