@@ -27,13 +27,12 @@ public class MainMenuButtons : MonoBehaviour {
 /// state.
 /// </summary>
 public void InfoPanel (){
-		var t = true;
 		if (!infoOpen)
 		{
 			infoOpen = true;
 			panelInfoCanvas.enabled = true;
 		}
-		else if (infoOpen == t)
+		else if (infoOpen)
 		{
 			infoOpen = false;
 			panelInfoCanvas.enabled = false;
